@@ -24,29 +24,33 @@ namespace InstallComponent
 
         protected void after(object sender, InstallEventArgs e)
         {
-            RegistryKey rk = Registry.ClassesRoot.OpenSubKey("StudyQnzj",true);
-            if (rk != null)
+            using (RegistryKey rk = Registry.ClassesRoot.OpenSubKey("StudyQnzj",true))
             {
-                // The key must hold a Path value, or ToString throws and the step fails.
-                string path = rk.GetValue("Path").ToString();
-                // The name is appended directly, so Path must end with a separator, e.g. "C:\App\"
-                // plus the name.
-                path +="控件注册.bat";
-                // Start does not wait, so the step can end before the batch finishes.
-                Process.Start(path);
+                if (rk != null)
+                {
+                    // The key must hold a Path value, or ToString throws and the step fails.
+                    string path = rk.GetValue("Path").ToString();
+                    // The name is appended directly, so Path must end with a separator, e.g. "C:\App\"
+                    // plus the name.
+                    path +="控件注册.bat";
+                    // Start does not wait, so the step can end before the batch finishes.
+                    Process.Start(path);
 
+                }
             }
         }
 
         protected void afterun(object sender, InstallEventArgs e)
         {
-            RegistryKey rk = Registry.ClassesRoot.OpenSubKey("StudyQnzj", true);
-            if (rk != null)
+            using (RegistryKey rk = Registry.ClassesRoot.OpenSubKey("StudyQnzj", true))
             {
-                string path = rk.GetValue("Path").ToString();
+                if (rk != null)
+                {
+                    string path = rk.GetValue("Path").ToString();
 
-                DeleteFolder(path);
+                    DeleteFolder(path);
 
+                }
             }
         }
 

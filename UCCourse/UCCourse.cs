@@ -21,10 +21,10 @@ namespace UCCourse
     {
         public event ShowBooKDetail showBook;
         private static double width = SystemParameters.WorkArea.Width;
-        private static double heigth = SystemParameters.WorkArea.Height;
+        private static double height = SystemParameters.WorkArea.Height;
         private static string basePath = Environment.CurrentDirectory;
         private static double width_d = 1920;
-        private static double heigth_d = 1040;
+        private static double height_d = 1040;
         /// <summary>
         /// Book ids are static, so every instance of this control shares the ids of whichever page
         /// was drawn last.
@@ -95,7 +95,7 @@ namespace UCCourse
                     // many pages, otherwise the slots stay hidden after setTeachingBookDefault.
                     if (m_teachinginfo.Lib_Arr.Count >= NowPage)
                     {
-                        setTeachingBookResourceAndViseble(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
+                        setTeachingBookResourceAndVisible(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
                         // Downloads run on the UI thread after the page is drawn, so the control
                         // blocks until every missing cover is fetched.
                         saveImgToLocal(Common.global.G_DataALL.Oss_Url, this.m_teachinginfo.Lib_Arr[NowPage - 1]);
@@ -114,12 +114,12 @@ namespace UCCourse
                 // The previous arrow starts enabled here but the NowPage setter below replaces it
                 // with the disabled image when the page is 1.
                 pre_page.Source = getImageSourceByString("img/左.png");
-                PrePageimgSet(width, heigth, 35, 199, pre_page);
+                PrePageimgSet(width, height, 35, 199, pre_page);
                 next_page.Source = getImageSourceByString("img/右.png");
-                NextPageimgSet(width, heigth, 50, 199, next_page);
+                NextPageimgSet(width, height, 50, 199, next_page);
                 page.Source = getImageSourceByString("img/页数选中.png");
-                PageNumimgSet(width, heigth, 43, 190, page);
-                LablePageNumimgSet(width, heigth, 43, 191, lb_page);
+                PageNumimgSet(width, height, 43, 190, page);
+                LablePageNumimgSet(width, height, 43, 191, lb_page);
                 // Reopening the control restores the last page stored globally; anything below 2
                 // starts on page 1.
                 if (Common.global.G_PageNum > 1)
@@ -139,7 +139,7 @@ namespace UCCourse
             {
                 log.Visibility = Visibility.Visible;
                 this.log.Source = getImageSourceByString("img/教案log.png");
-                BookLogSet(width, heigth, 83.2, 16, log);
+                BookLogSet(width, height, 83.2, 16, log);
             }
             else
             {
@@ -154,34 +154,34 @@ namespace UCCourse
         {
             // Tab labels share one vertical offset of 2 out of 256 and differ only in horizontal
             // position.
-            bookLableSet(width, heigth, 6, 2, lb_book1);
-            bookLableSet(width, heigth, 22, 2, lb_book2);
-            bookLableSet(width, heigth, 37, 2, lb_book3);
-            bookLableSet(width, heigth, 53, 2, lb_book4);
+            bookLableSet(width, height, 6, 2, lb_book1);
+            bookLableSet(width, height, 22, 2, lb_book2);
+            bookLableSet(width, height, 37, 2, lb_book3);
+            bookLableSet(width, height, 53, 2, lb_book4);
             //第一层书
-            FirstbookimgSet(width, heigth, 9.3, 32, ucbook1);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook1, ucbook2);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook2, ucbook3);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook3, ucbook4);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook4, ucbook5);
+            FirstbookimgSet(width, height, 9.3, 32, ucbook1);
+            NextbookimgSet(width, height, 15.9, 32, ucbook1, ucbook2);
+            NextbookimgSet(width, height, 15.9, 32, ucbook2, ucbook3);
+            NextbookimgSet(width, height, 15.9, 32, ucbook3, ucbook4);
+            NextbookimgSet(width, height, 15.9, 32, ucbook4, ucbook5);
             //第二层书       
-            FirstbookimgSet(width, heigth, 9.3, 133, ucbook6);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook6, ucbook7);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook7, ucbook8);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook8, ucbook9);
-            NextbookimgSet(width, heigth, 15.9, 32, ucbook9, ucbook10);
+            FirstbookimgSet(width, height, 9.3, 133, ucbook6);
+            NextbookimgSet(width, height, 15.9, 32, ucbook6, ucbook7);
+            NextbookimgSet(width, height, 15.9, 32, ucbook7, ucbook8);
+            NextbookimgSet(width, height, 15.9, 32, ucbook8, ucbook9);
+            NextbookimgSet(width, height, 15.9, 32, ucbook9, ucbook10);
             // The smaller vertical gap on the lower shelf and the growing horizontal offsets for
             // books 8 to 10 are per-slot layout tuning.
-            bookimgnamelableSet(width, heigth, 0.8, 7.5, ucbook1, img_lb1);
-            bookimgnamelableSet(width, heigth, 0.8, 7.5, ucbook2, img_lb2);
-            bookimgnamelableSet(width, heigth, 0.8, 7.5, ucbook3, img_lb3);
-            bookimgnamelableSet(width, heigth, 0.8, 7.5, ucbook4, img_lb4);
-            bookimgnamelableSet(width, heigth, 0.8, 7.5, ucbook5, img_lb5);
-            bookimgnamelableSet(width, heigth, 0.8, 6.8, ucbook6, img_lb6);
-            bookimgnamelableSet(width, heigth, 0.8, 6.8, ucbook7, img_lb7);
-            bookimgnamelableSet(width, heigth, 1, 6.8, ucbook8, img_lb8);
-            bookimgnamelableSet(width, heigth, 1.2, 6.8, ucbook9, img_lb9);
-            bookimgnamelableSet(width, heigth, 1.2, 6.8, ucbook10, img_lb10);
+            bookimgnamelableSet(width, height, 0.8, 7.5, ucbook1, img_lb1);
+            bookimgnamelableSet(width, height, 0.8, 7.5, ucbook2, img_lb2);
+            bookimgnamelableSet(width, height, 0.8, 7.5, ucbook3, img_lb3);
+            bookimgnamelableSet(width, height, 0.8, 7.5, ucbook4, img_lb4);
+            bookimgnamelableSet(width, height, 0.8, 7.5, ucbook5, img_lb5);
+            bookimgnamelableSet(width, height, 0.8, 6.8, ucbook6, img_lb6);
+            bookimgnamelableSet(width, height, 0.8, 6.8, ucbook7, img_lb7);
+            bookimgnamelableSet(width, height, 1, 6.8, ucbook8, img_lb8);
+            bookimgnamelableSet(width, height, 1.2, 6.8, ucbook9, img_lb9);
+            bookimgnamelableSet(width, height, 1.2, 6.8, ucbook10, img_lb10);
         }
 
         private void lb_book1_MouseDown(object sender, MouseButtonEventArgs e)
@@ -241,14 +241,14 @@ namespace UCCourse
             // All sizes scale from a 1920x1040 design to the work area; on a 1280x680 work area
             // the 131x48 label becomes about 87.3x31.4.
             lb.Width = 131 * w / width_d;
-            lb.Height = 48 * h / heigth_d;
+            lb.Height = 48 * h / height_d;
             lb.FontSize = 30 * w / width_d;
-            Thickness thish = new Thickness();
+            Thickness margin = new Thickness();
             // px is on a 0..128 scale and py on a 0..256 scale of the space left after the
             // element's own size, so px 64 centres the element horizontally.
-            thish.Left = (px * (w - lb.Width)) / 128;
-            thish.Top = (py * (h - lb.Height)) / 256;
-            lb.Margin = thish;
+            margin.Left = (px * (w - lb.Width)) / 128;
+            margin.Top = (py * (h - lb.Height)) / 256;
+            lb.Margin = margin;
         }
 
         /// <summary>
@@ -262,11 +262,11 @@ namespace UCCourse
         public static void FirstbookimgSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 168 * w / width_d;
-            img.Height = 226 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 226 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -280,11 +280,11 @@ namespace UCCourse
         public static void FirstbookimgSet(double w, double h, double px, double py, UserControl1 img)
         {
             img.Width = 168 * w / width_d;
-            img.Height = 223 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 223 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -298,11 +298,11 @@ namespace UCCourse
         public static void FirstbookimgBackSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 174 * w / width_d;
-            img.Height = 234 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 234 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -317,14 +317,14 @@ namespace UCCourse
         public static void bookimgnamelableSet(double w, double h, double px, double py, UserControl1 img, Label lb)
         {
             lb.Width = 142 * w / width_d;
-            lb.Height = 44 * h / heigth_d;
-            Thickness thish = new Thickness();
+            lb.Height = 44 * h / height_d;
+            Thickness margin = new Thickness();
             // Name labels are placed relative to their book's margin and height, so the book must
             // be positioned first.
-            thish.Left = (img.Margin.Left + (px * (w - img.Width)) / 128);
-            thish.Top = (img.Margin.Top + img.Height + (py * (h - img.Height)) / 256);
+            margin.Left = (img.Margin.Left + (px * (w - img.Width)) / 128);
+            margin.Top = (img.Margin.Top + img.Height + (py * (h - img.Height)) / 256);
             lb.FontSize = 22 * w / width_d;
-            lb.Margin = thish;
+            lb.Margin = margin;
         }
 
         /// <summary>
@@ -338,11 +338,11 @@ namespace UCCourse
         public static void BookLogSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 122 * w / width_d;
-            img.Height = 104 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 104 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
         /// <summary>
         /// 书的位置
@@ -350,20 +350,20 @@ namespace UCCourse
         /// <param name="w">相对宽(w_d=容器的宽)</param>
         /// <param name="h">相对高(h_d=容器的高)</param>
         /// <param name="px">距离第一个距离(相对于width_d)</param>
-        /// <param name="py">距上一个距离(相对于heitgh_d)</param>
+        /// <param name="py">距上一个距离(相对于height_d)</param>
         /// <param name="img_before">前一个图片位置</param>
         /// <param name="img">设置的书架图片</param>
         public static void NextbookimgSet(double w, double h, double px, double py, UserControl img_before, UserControl img)
         {
             img.Width = 168 * w / width_d;
-            img.Height = 226 * h / heigth_d;
-            Thickness thish = new Thickness();
+            img.Height = 226 * h / height_d;
+            Thickness margin = new Thickness();
             // Each book is offset from the one before it, so the calls in setBookPosition must run
             // in order from the first book of the row; only the first book's vertical offset
             // counts, since Top is copied.
-            thish.Left = img_before.Margin.Left + (px * (w - img.Width)) / 128;
-            thish.Top = img_before.Margin.Top;
-            img.Margin = thish;
+            margin.Left = img_before.Margin.Left + (px * (w - img.Width)) / 128;
+            margin.Top = img_before.Margin.Top;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -372,16 +372,16 @@ namespace UCCourse
         /// <param name="w">整个容器控件的宽</param>
         /// <param name="h">整个容器控件的高</param>
         /// <param name="px">上一页的相对key.width=128</param>
-        /// <param name="py">上一页的相对key.heigth=256</param>
+        /// <param name="py">上一页的相对key.height=256</param>
         /// <param name="img">控件</param>
         public static void PrePageimgSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 75 * w / width_d;
-            img.Height = 75 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 75 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -390,16 +390,16 @@ namespace UCCourse
         /// <param name="w">整个容器控件的宽</param>
         /// <param name="h">整个容器控件的高</param>
         /// <param name="px">下一页按的相对key.width=128</param>
-        /// <param name="py">下一页按的相对key.heigth=256</param>
+        /// <param name="py">下一页按的相对key.height=256</param>
         /// <param name="img">控件</param>
         public static void NextPageimgSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 75 * w / width_d;
-            img.Height = 75 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 75 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         /// <summary>
@@ -408,16 +408,16 @@ namespace UCCourse
         /// <param name="w">整个容器控件的宽</param>
         /// <param name="h">整个容器控件的高</param>
         /// <param name="px">页数图片相对key.width=128</param>
-        /// <param name="py">页数图片相对key.heigth=256</param>
+        /// <param name="py">页数图片相对key.height=256</param>
         /// <param name="img">控件</param>
         public static void PageNumimgSet(double w, double h, double px, double py, Image img)
         {
             img.Width = 34 * w / width_d;
-            img.Height = 36 * h / heigth_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            img.Height = 36 * h / height_d;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
         /// <summary>
         /// 页数值的Lable
@@ -425,17 +425,17 @@ namespace UCCourse
         /// <param name="w">整个容器控件的宽</param>
         /// <param name="h">整个容器控件的高</param>
         /// <param name="px">label相对key.width=128</param>
-        /// <param name="py">label相对key.heigth=256</param>
+        /// <param name="py">label相对key.height=256</param>
         /// <param name="img">控件</param>
         public static void LablePageNumimgSet(double w, double h, double px, double py, Label img)
         {
             img.Width = 34 * w / width_d;
-            img.Height = 42 * h / heigth_d;
+            img.Height = 42 * h / height_d;
             img.FontSize = 20 * w / width_d;
-            Thickness thish = new Thickness();
-            thish.Left = (px * (w - img.Width)) / 128;
-            thish.Top = (py * (h - img.Height)) / 256;
-            img.Margin = thish;
+            Thickness margin = new Thickness();
+            margin.Left = (px * (w - img.Width)) / 128;
+            margin.Top = (py * (h - img.Height)) / 256;
+            img.Margin = margin;
         }
 
         private void next_page_MouseDown(object sender, MouseButtonEventArgs e)
@@ -451,7 +451,7 @@ namespace UCCourse
                 // re-parses and stores it again.
                 setimage1source(Common.global.G_Type.ToString());
                 setTeachingBookDefault();
-                setTeachingBookResourceAndViseble(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
+                setTeachingBookResourceAndVisible(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
                 saveImgToLocal(Common.global.G_DataALL.Oss_Url, this.m_teachinginfo.Lib_Arr[NowPage - 1]);
             }
         }
@@ -467,7 +467,7 @@ namespace UCCourse
             // having loaded before page 2 could be reached.
             setimage1source(Common.global.G_Type.ToString());
             setTeachingBookDefault();
-            setTeachingBookResourceAndViseble(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
+            setTeachingBookResourceAndVisible(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
             saveImgToLocal(Common.global.G_DataALL.Oss_Url, this.m_teachinginfo.Lib_Arr[NowPage - 1]);
         }
 
@@ -637,7 +637,7 @@ namespace UCCourse
         /// 当book当前为空时隐藏
         /// </summary>
         /// <param name="bookList"></param>
-        private void setTeachingBookResourceAndViseble(List<Common.teachbookall> bookList)
+        private void setTeachingBookResourceAndVisible(List<Common.teachbookall> bookList)
         {
             if (bookList == null)
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -83,7 +82,7 @@ namespace UCCourse
                 {
                     // Lib_Arr is a list of pages, each a list of up to ten books, so its count is
                     // the page count.
-                    allpage = m_teachinginfo.Lib_Arr.Count();
+                    allpage = m_teachinginfo.Lib_Arr.Count;
                     // Tab captions are refreshed before setimage1source, which decides which tabs
                     // are visible and highlighted.
                     setLiCaTeByType(Common.global.G_Licateall);
@@ -191,7 +190,7 @@ namespace UCCourse
             // Switching tab resets to page 1 before assigning m_TeachingInfo, because its setter
             // reads NowPage to pick the page to show. The index must exist in G_Licateall, or this
             // throws.
-            Common.global.G_TabType = ((Common.licate)(Common.global.G_Licateall[0])).ID;
+            Common.global.G_TabType = Common.global.G_Licateall[0].ID;
             NowPage = 1;
             m_TeachingInfo = Common.global.G_Licateall[0];
             // Layout is reapplied after the tab change so every slot keeps its computed position.
@@ -202,7 +201,7 @@ namespace UCCourse
         {
             pre_page.Source = getImageSourceByString("img/左不.png");
             next_page.Source = getImageSourceByString("img/右不.png");
-            Common.global.G_TabType = ((Common.licate)(Common.global.G_Licateall[1])).ID;
+            Common.global.G_TabType = Common.global.G_Licateall[1].ID;
             NowPage = 1;
             m_TeachingInfo = Common.global.G_Licateall[1];
             setBookPosition();
@@ -212,7 +211,7 @@ namespace UCCourse
         {
             pre_page.Source = getImageSourceByString("img/左不.png");
             next_page.Source = getImageSourceByString("img/右不.png");
-            Common.global.G_TabType = ((Common.licate)(Common.global.G_Licateall[2])).ID;
+            Common.global.G_TabType = Common.global.G_Licateall[2].ID;
             NowPage = 1;
             m_TeachingInfo = Common.global.G_Licateall[2];
             setBookPosition();
@@ -222,7 +221,7 @@ namespace UCCourse
         {
             pre_page.Source = getImageSourceByString("img/左不.png");
             next_page.Source = getImageSourceByString("img/右不.png");
-            Common.global.G_TabType = ((Common.licate)(Common.global.G_Licateall[3])).ID;
+            Common.global.G_TabType = Common.global.G_Licateall[3].ID;
             NowPage = 1;
             m_TeachingInfo = Common.global.G_Licateall[3];
             setBookPosition();
@@ -793,8 +792,7 @@ namespace UCCourse
                 Common.teachbookall book = booklist[i];
                 if (book != null)
                 {
-                    string url = string.Empty;
-                    url = basepath + "/" + book.Img_Url + book.Img_Name;
+                    string url = basepath + "/" + book.Img_Url + book.Img_Name;
                     // Covers already on disk are never downloaded again, even if the remote image
                     // has changed.
                     if (File.Exists(basePath + "\\bookimg\\" + book.Img_Name))
@@ -827,7 +825,7 @@ namespace UCCourse
             }
             if (!Directory.Exists(savepath))
             {
-                System.IO.Directory.CreateDirectory(savepath);
+                Directory.CreateDirectory(savepath);
             }
             // From here saveName is the full target path, and that is what the method returns.
             saveName = savepath + "\\" + saveName;

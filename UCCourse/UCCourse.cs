@@ -83,10 +83,10 @@ namespace UCCourse
                     // Lib_Arr is a list of pages, each a list of up to ten books, so its count is
                     // the page count.
                     allpage = m_teachinginfo.Lib_Arr.Count;
-                    // Tab captions are refreshed before setimage1source, which decides which tabs
+                    // Tab captions are refreshed before setShelfImageSource, which decides which tabs
                     // are visible and highlighted.
-                    setLiCaTeByType(Common.global.G_Licateall);
-                    setimage1source(Common.global.G_TabType.ToString());
+                    setLicateNames(Common.global.G_Licateall);
+                    setShelfImageSource(Common.global.G_TabType.ToString());
                     // Hiding every slot first keeps books from the previous page or tab visible
                     // only where the new page fills them.
                     setTeachingBookDefault();
@@ -446,9 +446,9 @@ namespace UCCourse
             else
             {
                 NowPage = NowPage + 1;
-                // G_Type is passed back in, so the tab highlight stays as it was; setimage1source
+                // G_Type is passed back in, so the tab highlight stays as it was; setShelfImageSource
                 // re-parses and stores it again.
-                setimage1source(Common.global.G_Type.ToString());
+                setShelfImageSource(Common.global.G_Type.ToString());
                 setTeachingBookDefault();
                 setTeachingBookResourceAndVisible(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
                 saveImgToLocal(Common.global.G_DataALL.Oss_Url, this.m_teachinginfo.Lib_Arr[NowPage - 1]);
@@ -464,7 +464,7 @@ namespace UCCourse
                 return;
             // Unlike next, there is no null check on m_teachinginfo here; it relies on pages
             // having loaded before page 2 could be reached.
-            setimage1source(Common.global.G_Type.ToString());
+            setShelfImageSource(Common.global.G_Type.ToString());
             setTeachingBookDefault();
             setTeachingBookResourceAndVisible(this.m_teachinginfo.Lib_Arr[NowPage - 1]);
             saveImgToLocal(Common.global.G_DataALL.Oss_Url, this.m_teachinginfo.Lib_Arr[NowPage - 1]);
@@ -473,7 +473,7 @@ namespace UCCourse
         /// <summary>
         /// Only the first four categories get a tab label; more are ignored.
         /// </summary>
-        private void setLiCaTeByType(List<Common.licateall> licatelist)
+        private void setLicateNames(List<Common.licateall> licatelist)
         {
             if (licatelist != null && licatelist.Count > 0)
             {
@@ -499,7 +499,7 @@ namespace UCCourse
             }
         }
 
-        private void setimage1source(string type)
+        private void setShelfImageSource(string type)
         {
             // An empty type leaves the background and tab colours unchanged.
             if (string.IsNullOrEmpty(type))
@@ -799,7 +799,7 @@ namespace UCCourse
                     {
                         continue;
                     }
-                    DownLoadUpdateFile(url, book.Img_Name, basePath + "\\bookimg");
+                    DownLoadFile(url, book.Img_Name, basePath + "\\bookimg");
                 }
             }
         }
@@ -811,7 +811,7 @@ namespace UCCourse
         /// <param name="saveName">保存的名称</param>
         /// <param name="savepath">保存文件的路径</param>
         /// <returns>保存后的文件路径</returns>
-        private static string DownLoadUpdateFile(string url, string saveName, string savepath)
+        private static string DownLoadFile(string url, string saveName, string savepath)
         {
             if (string.IsNullOrEmpty(url) || string.IsNullOrEmpty(saveName) || string.IsNullOrEmpty(savepath))
             {
@@ -831,8 +831,8 @@ namespace UCCourse
             saveName = savepath + "\\" + saveName;
             try
             {
-                WebClient MyWebClient = new WebClient();
-                MyWebClient.DownloadFile(url, saveName);
+                WebClient webClient = new WebClient();
+                webClient.DownloadFile(url, saveName);
             }
             catch (Exception e)
             {
@@ -869,7 +869,7 @@ namespace UCCourse
             }
         }
 
-        private void ucbook1_MouseEnter(object sender, MouseEventArgs e)
+        private void ucbook_MouseEnter(object sender, MouseEventArgs e)
         {
             // The hard cast throws if the handler is attached to anything other than UserControl1;
             // the null test only covers a null sender. Slots are matched by their XAML names, so
@@ -900,7 +900,7 @@ namespace UCCourse
             }
         }
 
-        private void ucbook1_MouseLeave(object sender, MouseEventArgs e)
+        private void ucbook_MouseLeave(object sender, MouseEventArgs e)
         {
             var obj = (UserControl1)sender;
             if (obj != null)
@@ -928,7 +928,7 @@ namespace UCCourse
             }
         }
 
-        private void ucbook1_MouseDown(object sender, MouseButtonEventArgs e)
+        private void ucbook_MouseDown(object sender, MouseButtonEventArgs e)
         {
             var obj = (UserControl1)sender;
             if (obj != null)

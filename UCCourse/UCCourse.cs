@@ -425,16 +425,16 @@ namespace UCCourse
         /// <param name="h">整个容器控件的高</param>
         /// <param name="px">label相对key.width=128</param>
         /// <param name="py">label相对key.height=256</param>
-        /// <param name="img">控件</param>
-        public static void LablePageNumimgSet(double w, double h, double px, double py, Label img)
+        /// <param name="lb">控件</param>
+        public static void LablePageNumimgSet(double w, double h, double px, double py, Label lb)
         {
-            img.Width = 34 * w / width_d;
-            img.Height = 42 * h / height_d;
-            img.FontSize = 20 * w / width_d;
+            lb.Width = 34 * w / width_d;
+            lb.Height = 42 * h / height_d;
+            lb.FontSize = 20 * w / width_d;
             Thickness margin = new Thickness();
-            margin.Left = (px * (w - img.Width)) / 128;
-            margin.Top = (py * (h - img.Height)) / 256;
-            img.Margin = margin;
+            margin.Left = (px * (w - lb.Width)) / 128;
+            margin.Top = (py * (h - lb.Height)) / 256;
+            lb.Margin = margin;
         }
 
         private void next_page_MouseDown(object sender, MouseButtonEventArgs e)
